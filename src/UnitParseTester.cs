@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UnitParseTester : MonoBehaviour {
+
+    /// <summary>
+    /// Start has no body, so this component does nothing at runtime.
+    /// </summary>
+    void Start () {
+    
+    }
+	
+}
