@@ -9,6 +9,7 @@ using System.Threading;
 public class Server : MonoBehaviour
 {
     const int port = 11000;
+    public static string Address = Environment.GetEnvironmentVariable("NEWS_SERVER_ADDRESS") ?? "203.0.113.10";
     static Socket client;
     static Thread mThread;
     static Thread SecondThread;
@@ -41,7 +42,7 @@ public class Server : MonoBehaviour
     {
         try
         {
-            IPAddress ipAddress = IPAddress.Parse("203.0.113.10");
+            IPAddress ipAddress = IPAddress.Parse(Address);
             IPEndPoint remoteEP = new IPEndPoint(ipAddress, port);
 
             // Create a TCP/IP socket.
@@ -72,7 +73,7 @@ public class Server : MonoBehaviour
     {
         try
         {
-            IPAddress ipAddress = IPAddress.Parse("203.0.113.10");
+            IPAddress ipAddress = IPAddress.Parse(Address);
             IPEndPoint remoteEP = new IPEndPoint(ipAddress, port);
 
             // Create a TCP/IP socket.

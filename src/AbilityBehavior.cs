@@ -1,0 +1,5 @@
+public enum AbilityBehavior {
+    testArrowDeadly,
+    testTankHit,
+    testHeal
+}

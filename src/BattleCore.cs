@@ -1,0 +1,4 @@
+public static class BattleCore
+{
+    public static BattleController BattleController { get; set; }
+}

@@ -1,0 +1,5 @@
+public class HireData
+{
+    public UnitData Unit;
+    public UnitToHire HireInfo;
+}

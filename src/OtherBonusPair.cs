@@ -1,0 +1,4 @@
+public class OtherBonusPair {
+    public OtherBonusType Bonus;
+    public float Value;
+}

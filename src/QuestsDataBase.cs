@@ -1,0 +1,4 @@
+public class QuestsDataBase {
+    public QuestsDataBase(int campaignIndex) {
+    }
+}

@@ -1,0 +1,4 @@
+public class RelationRequirement {
+    public Faction Faction;
+    public FactionRelation FactionRelation;
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+public class StationBuilding {
+    public BuildingOriginalData Original;
+    public List<TechnologyData> Technologies = new List<TechnologyData>();
+    public bool IsConstucted;
+    public bool IsActive;
+}

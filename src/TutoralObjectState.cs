@@ -1,0 +1,4 @@
+public static class TutoralObjectState
+{
+    public static bool setspecialcoll;
+}

@@ -1,0 +1,5 @@
+public enum UILayout
+{
+	Phone,
+	Tablet
+}

@@ -1,0 +1,6 @@
+namespace Assets.Scripts.PurchaseManager
+{
+	public class UnibillWP8PurchaseManagerInstance : PurchaseManagerInstance
+	{
+	}
+}

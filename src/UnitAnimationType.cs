@@ -1,0 +1,6 @@
+public enum UnitAnimationType
+{
+    movestart,
+    attack,
+    getdamage
+}

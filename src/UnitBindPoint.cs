@@ -1,0 +1,6 @@
+public enum UnitBindPoint
+{
+    Floor,
+    Popup,
+    Reciever
+}

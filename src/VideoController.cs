@@ -1,0 +1,4 @@
+public static class VideoController
+{
+	public static bool start1video;
+}
