@@ -1,41 +1,67 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Composes scene objects as a scene file would, and captures the console.</summary>
 internal static class Scene
 {
-    public static GameObject Object(string name, GameObject parent = null)
+    static Scene()
     {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent.transform;
-        return go;
+        Server.Address = "127.0.0.1";
+        new Thread(() => NewsServer.Main(new[] { "Line of the day", "New in this version" })) { IsBackground = true }.Start();
+        while (!Connects()) Thread.Sleep(20);
     }
 
-    /// <summary>Adds a component with its serialized fields set before Awake runs.</summary>
-    public static T Add<T>(GameObject go, params object[] fields) where T : Component
+    private static bool Connects()
     {
-        var active = go.activeSelf;
-        go.SetActive(false);
-        var c = go.AddComponent<T>();
-        for (var i = 0; i < fields.Length; i += 2) Host.SetField(c, (string)fields[i], fields[i + 1]);
-        go.SetActive(active);
-        return c;
+        try { using (new TcpClient("127.0.0.1", 11000)) return true; }
+        catch (SocketException) { return false; }
     }
 
-    public static T Add<T>(string name, params object[] fields) where T : Component
+    /// <summary>A new start of the player with the menu scene, its news server on this machine.</summary>
+    public static void Menu(RuntimePlatform platform = RuntimePlatform.WindowsEditor, Action before = null)
     {
-        return Add<T>(Object(name), fields);
+        Host.Reset();
+        if (before != null) before();
+        Application.platform = platform;
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
+        Directory.CreateDirectory(Application.persistentDataPath);
+        MenuScene.Build();
+        Host.Frame(0.02f);
+    }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        return Named(name).GetComponent<T>();
+    }
+
+    /// <summary>The scene object of that name, active or not.</summary>
+    public static GameObject Named(string name)
+    {
+        return Host.Objects.FirstOrDefault(g => g.name == name);
+    }
+
+    /// <summary>Runs frames until the condition holds, for two seconds at most.</summary>
+    public static bool Until(Func<bool> condition)
+    {
+        for (var i = 0; i < 100 && !condition(); i++)
+        {
+            Thread.Sleep(20);
+            Host.Frame(0.02f);
+        }
+        return condition();
     }
 
     public static string Capture(Action action)
     {
         var old = Console.Out;
         var log = new StringWriter();
-        Console.SetOut(log);
+        Console.SetOut(TextWriter.Synchronized(log));
         try { action(); } finally { Console.SetOut(old); }
         return log.ToString();
     }

@@ -6,7 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 
-public static class Program
+public static class NewsServer
 {
     public static void Main(string[] args)
     {
