@@ -28,6 +28,7 @@ public class Server : MonoBehaviour
     static ManualResetEvent sendDone = new ManualResetEvent(false);
     static ManualResetEvent receiveDone = new ManualResetEvent(false);
     static String response = string.Empty;
+    static readonly object exchange = new object();
     #endregion
     void Awake()
     {
@@ -40,6 +41,7 @@ public class Server : MonoBehaviour
 
     private static void StartClient()
     {
+        lock (exchange)
         try
         {
             IPAddress ipAddress = IPAddress.Parse(Address);
@@ -71,6 +73,7 @@ public class Server : MonoBehaviour
 
     private static void SendMessage()
     {
+        lock (exchange)
         try
         {
             IPAddress ipAddress = IPAddress.Parse(Address);
