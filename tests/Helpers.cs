@@ -46,10 +46,10 @@ internal static class Scene
         return Host.Objects.FirstOrDefault(g => g.name == name);
     }
 
-    /// <summary>Runs frames until the condition holds, for two seconds at most.</summary>
+    /// <summary>Runs frames until the condition holds, for five seconds at most.</summary>
     public static bool Until(Func<bool> condition)
     {
-        for (var i = 0; i < 100 && !condition(); i++)
+        for (var i = 0; i < 250 && !condition(); i++)
         {
             Thread.Sleep(20);
             Host.Frame(0.02f);

@@ -61,6 +61,7 @@ public unsafe class MenuTests
     public void StoreReadyRestoresPurchasesExceptOnIPhone()
     {
         Scene.Menu();
+        Host.Frame(0.02f);
         var before = Unibiller.RestoreRequests;
         Unibiller.Initialise();
         Host.Frame(0.02f);
