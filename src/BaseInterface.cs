@@ -7,6 +7,6 @@ public class BaseInterface : MonoBehaviour
 {
     public virtual void OnButtonBackPush()
     {
-        gameObject.SetActive(false);
+        Destroy(gameObject);
     }
 }

@@ -3,42 +3,34 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The map's windows are the children of this object; a window is open while it is active.
+/// Opens the map's windows: each opening adds a new copy of the window's prefab as a child of this
+/// object, and a window is open until it is destroyed.
 /// </summary>
 public class InterfaceManager : MonoBehaviour
 {
+    [SerializeField]
+    private List<GameObject> _windows;
+
     public bool InterfaceOpened
     {
-        get { return Windows().Any(w => w.activeSelf); }
+        get { return transform.childCount > 0; }
     }
 
-    public void ShowInterface(string name)
+    public GameObject ShowInterface(string name)
     {
-        foreach (var window in Windows().Where(w => w.name == name))
-        {
-            window.SetActive(true);
-        }
+        return NGUITools.AddChild(gameObject, _windows.First(w => w.name == name));
     }
 
     public T ShowInterface<T>(bool closeOthers) where T : BaseInterface
     {
         if (closeOthers)
         {
-            foreach (var window in Windows())
+            for (var i = transform.childCount - 1; i >= 0; i--)
             {
-                window.SetActive(false);
+                Destroy(transform.GetChild(i).gameObject);
             }
         }
-        var found = Windows().Select(w => w.GetComponent<T>()).FirstOrDefault(w => w != null);
-        if (found != null)
-        {
-            found.gameObject.SetActive(true);
-        }
-        return found;
-    }
-
-    private IEnumerable<GameObject> Windows()
-    {
-        return Enumerable.Range(0, transform.childCount).Select(i => transform.GetChild(i).gameObject).ToList();
+        var prefab = _windows.FirstOrDefault(w => w.GetComponent<T>() != null);
+        return prefab == null ? null : NGUITools.AddChild(gameObject, prefab).GetComponent<T>();
     }
 }

@@ -6,6 +6,7 @@ using Xunit;
 public class MapWindowsTests
 {
     private readonly GameObject _windows;
+    private readonly List<GameObject> _prefabs = new List<GameObject>();
     private readonly Player _human = new Player { IsHuman = true, Resources = { Money = 60 } };
 
     public MapWindowsTests()
@@ -15,16 +16,26 @@ public class MapWindowsTests
         GameCore.Create(0);
         GlobalSettings.SetLocalistaion(GameLocalization.Language.En);
         _windows = Compose.Object("Windows");
-        MapCore.InterfaceManager = Compose.Add<InterfaceManager>(_windows);
+        MapCore.InterfaceManager = Compose.Add<InterfaceManager>(_windows, "_windows", _prefabs);
         var gui = Compose.Object("MapGui");
         MapCore.Map = new Map { HumanPlayer = _human, MapGui = Compose.Add<MapGui>(gui, "_panel", Compose.Add<UIPanel>(gui)) };
     }
 
     private GameObject Window(string name)
     {
-        var go = Compose.Object(name, _windows);
-        go.SetActive(false);
+        var go = Host.Prefab(name);
+        _prefabs.Add(go);
         return go;
+    }
+
+    private T Open<T>() where T : BaseInterface
+    {
+        return MapCore.InterfaceManager.ShowInterface<T>(true);
+    }
+
+    private T Last<T>() where T : Component
+    {
+        return _windows.transform.GetChild(_windows.transform.childCount - 1).GetComponent<T>();
     }
 
     private static UnitData Unit(string name, bool canMove = true)
@@ -37,11 +48,10 @@ public class MapWindowsTests
         return new Squad { Player = player, Units = units.ToList() };
     }
 
-    private StationUnitsHire HireWindow(out WindowUnitInfo info)
+    private void HireWindow()
     {
         var infoGo = Window("UnitInfo");
-        var hireButton = Compose.Object("HireButton", infoGo);
-        info = Compose.Add<WindowUnitInfo>(infoGo, "_name", Compose.Label("InfoName", infoGo, ""), "_hireButton", hireButton);
+        Compose.Add<WindowUnitInfo>(infoGo, "_name", Compose.Label("InfoName", infoGo, ""), "_hireButton", Compose.Object("HireButton", infoGo));
         Window("CardShop");
         var row = Host.Prefab("Row");
         Compose.Add<StationUnitToHire>(row, "_portrait", Compose.Add<UISprite>(Compose.Object("Portrait", row)),
@@ -49,53 +59,60 @@ public class MapWindowsTests
         var go = Window("UnitsHire");
         var premium = Compose.Object("Premium", go);
         premium.SetActive(false);
-        go.SetActive(true);
-        return Compose.Add<StationUnitsHire>(go, "_table", Compose.Add<UITable>(Compose.Object("Table", go)), "_original", row.GetComponent<StationUnitToHire>(), "Premium", premium);
+        Compose.Add<StationUnitsHire>(go, "_table", Compose.Add<UITable>(Compose.Object("Table", go)), "_original", row.GetComponent<StationUnitToHire>(), "Premium", premium);
+    }
+
+    private static List<StationUnitToHire> Rows(StationUnitsHire hire)
+    {
+        var table = hire.GetComponentInChildren<UITable>().transform;
+        return Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i).GetComponent<StationUnitToHire>()).ToList();
     }
 
     [Fact]
-    public void HireListsRowsWithTheirErrorsAndHiresOnceThroughTheUnitCard()
+    public void HireListsRowsWithTheirErrorsAndHiresThroughTheUnitCardOfAFreshWindow()
     {
-        WindowUnitInfo info;
-        var hire = HireWindow(out info);
+        HireWindow();
         var rat = Unit("rat");
         var stalker = Unit("stalker");
         var barracks = GameCore.DataBase.Buildings["barracks"].UnitsToHire;
         var hired = new List<UnitData>();
+        var hire = Open<StationUnitsHire>();
         hire.UnitHire += hired.Add;
         hire.Initialize(new List<HireData> { new HireData { Unit = rat, HireInfo = barracks[0] }, new HireData { Unit = stalker, HireInfo = barracks[1] } }, Squad(_human));
         Assert.True(Scene.Named("Premium").activeSelf);
-        var table = hire.GetComponentInChildren<UITable>().transform;
-        var rows = Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i).GetComponent<StationUnitToHire>()).ToList();
+        var rows = Rows(hire);
         Assert.Equal(new[] { "Rat", "10", "2" }, new[] { 1, 2, 3 }.Select(i => rows[0].transform.GetChild(i).GetComponent<UILabel>().text));
         Assert.Empty(rows[0].Unit.Errors);
         Assert.Equal(new[] { "no_money_for_unit_hire", "no_reputation_for_hire*Hanse" }, rows[1].Unit.Errors);
 
         rows[1].OnButtonClick();
-        Assert.True(info.gameObject.activeSelf);
-        Assert.False(Scene.Named("HireButton").activeSelf);
+        Assert.False(Last<WindowUnitInfo>().transform.GetChild(1).gameObject.activeSelf);
         rows[0].OnButtonClick();
-        Assert.True(Scene.Named("HireButton").activeSelf);
-        Assert.Equal("Rat", Scene.Find<UILabel>("InfoName").text);
-        info.OnHireClick();
+        var info = Last<WindowUnitInfo>();
+        Assert.True(info.transform.GetChild(1).gameObject.activeSelf);
+        Assert.Equal("Rat", info.GetComponentInChildren<UILabel>().text);
         info.OnHireClick();
         Assert.Equal(new[] { rat }, hired);
-        Assert.False(hire.gameObject.activeSelf);
-        Assert.False(info.gameObject.activeSelf);
+        Assert.Equal(1, _windows.transform.childCount);
+
+        var again = Open<StationUnitsHire>();
+        again.Initialize(new List<HireData> { new HireData { Unit = stalker, HireInfo = barracks[1] } }, Squad(_human));
+        Assert.Equal(new[] { stalker }, Rows(again).Select(r => r.Unit.Unit));
+        Assert.Equal(1, _windows.transform.childCount);
     }
 
     [Fact]
     public void HireRefusesAFullSquadAndOpensTheCardShop()
     {
-        WindowUnitInfo info;
-        var hire = HireWindow(out info);
+        HireWindow();
+        var hire = Open<StationUnitsHire>();
         MenuLoader.CampaignIndex = 1;
         hire.Initialize(new List<HireData> { new HireData { Unit = Unit("rat"), HireInfo = GameCore.DataBase.Buildings["barracks"].UnitsToHire[0] } },
             Squad(_human, Enumerable.Range(0, Constants.MaxSquadCapacity).Select(i => Unit("rat")).ToArray()));
         Assert.False(Scene.Named("Premium").activeSelf);
         Assert.Equal(new[] { "no_more_space_in_squad" }, hire.GetComponentInChildren<StationUnitToHire>().Unit.Errors);
         hire.OnPremiumClick();
-        Assert.True(Scene.Named("CardShop").activeSelf);
+        Assert.NotNull(Scene.Named("CardShop"));
     }
 
     private StationSquadExchange ExchangeWindow()
@@ -105,10 +122,9 @@ public class MapWindowsTests
         Compose.Add<UIToggle>(toggle).onChange.Add(new EventDelegate(squadToggle, "ToggleChanged"));
         var avatar = Host.Prefab("Avatar");
         var go = Window("Exchange");
-        go.SetActive(true);
         var initialAnchor = Compose.Object("InitialAnchor", go);
         var selectedAnchor = Compose.Object("SelectedAnchor", go);
-        return Compose.Add<StationSquadExchange>(go, "_squadToggleOriginal", squadToggle,
+        Compose.Add<StationSquadExchange>(go, "_squadToggleOriginal", squadToggle,
             "_squadsGrid", Compose.Add<UIGrid>(Compose.Object("Grid", go)),
             "_initialSquadGUI", Compose.Add<EchelonGUI>(Compose.Object("InitialSquad", initialAnchor)),
             "_selectedSquadGUI", Compose.Add<EchelonGUI>(Compose.Object("SelectedSquad", selectedAnchor)),
@@ -117,6 +133,7 @@ public class MapWindowsTests
             "_initialSquadSpriteHeader", Compose.Add<UISprite>(Compose.Object("Header", go)),
             "_initialSquadSprite", Compose.Add<UISprite>(Compose.Object("InitialIcon", go)),
             "_selectedSquadSprite", Compose.Add<UISprite>(Compose.Object("SelectedIcon", go)));
+        return Open<StationSquadExchange>();
     }
 
     private static void Drop(string avatarOf, int index, string anchor)
@@ -156,7 +173,7 @@ public class MapWindowsTests
         window.OnButtonBackPush();
         window.OnButtonBackPush();
         Assert.Equal(1, closed);
-        Assert.False(window.gameObject.activeSelf);
+        Assert.False(MapCore.InterfaceManager.InterfaceOpened);
     }
 
     [Fact]
@@ -169,7 +186,7 @@ public class MapWindowsTests
         Host.Frame(0.02f);
         Host.Press(KeyCode.Escape);
         Host.Frame(0.02f);
-        Assert.True(window.gameObject.activeSelf);
+        Assert.True(MapCore.InterfaceManager.InterfaceOpened);
         GlobalTutorial.TutorialCanClose.Add(4);
         try
         {
@@ -177,16 +194,16 @@ public class MapWindowsTests
             Host.Frame(0.02f);
         }
         finally { GlobalTutorial.TutorialCanClose.Clear(); }
-        Assert.False(window.gameObject.activeSelf);
+        Assert.False(MapCore.InterfaceManager.InterfaceOpened);
     }
 
     [Fact]
     public void DiplomacyFillsItsTabAndTellsTheMapGuiOnClose()
     {
         var go = Window("Diplomacy");
-        go.SetActive(true);
-        var window = Compose.Add<TempDiplomacyWindow>(go, "_tabDiplomacy",
+        Compose.Add<TempDiplomacyWindow>(go, "_tabDiplomacy",
             Compose.Add<TabDiplomacy>(go, "_faction", Compose.Label("Faction", go, ""), "_relation", Compose.Label("Relation", go, "")));
+        var window = Open<TempDiplomacyWindow>();
         _human.Relations[Faction.Hanse] = FactionRelation.Friendly;
         window.Initialize();
         Assert.Equal(new[] { "Hanse", "Friendly" }, new[] { "Faction", "Relation" }.Select(n => Scene.Find<UILabel>(n).text));
@@ -194,7 +211,7 @@ public class MapWindowsTests
         panel.alpha = 0;
         window.OnButtonBackPush();
         Assert.Equal(1, panel.alpha);
-        Assert.False(go.activeSelf);
+        Assert.False(MapCore.InterfaceManager.InterfaceOpened);
     }
 
     [Theory]
@@ -202,16 +219,16 @@ public class MapWindowsTests
     [InlineData(false, new[] { 0f, 1f, 0f })]
     public void DelayByWindowShowsItsWidgetOnceNoWindowIsOpen(bool once, float[] alphas)
     {
-        var dialog = Window("Dialog");
+        Compose.Add<BaseInterface>(Window("Dialog"));
         var widget = Compose.Add<UIWidget>(Compose.Object("Popup"));
         Compose.Add<DelayByWindow>(widget.gameObject, "_controlledWidget", widget, "_delayOnce", once);
-        dialog.SetActive(true);
+        MapCore.InterfaceManager.ShowInterface("Dialog");
         Host.Frame(0.02f);
         var seen = new List<float> { widget.alpha };
-        dialog.SetActive(false);
+        Last<BaseInterface>().OnButtonBackPush();
         Host.Frame(0.02f);
         seen.Add(widget.alpha);
-        dialog.SetActive(true);
+        MapCore.InterfaceManager.ShowInterface("Dialog");
         Host.Frame(0.02f);
         seen.Add(widget.alpha);
         Assert.Equal(alphas, seen);
@@ -220,7 +237,7 @@ public class MapWindowsTests
     [Fact]
     public void VideoAdButtonsFollowTheReadyVideo()
     {
-        var dialog = Window("AdVideoDialog");
+        Window("AdVideoDialog");
         var plain = Compose.Object("Ad");
         var ad = Compose.Add<StartVideoAd>(plain, "ActiveBtn", Compose.Object("Active", plain), "InactiveBtn", Compose.Object("Inactive", plain));
         var premiumGo = Compose.Object("PremiumAd");
@@ -229,7 +246,7 @@ public class MapWindowsTests
         Host.Frame(0.02f);
         Assert.Equal(new[] { false, true }, new[] { "Active", "Inactive" }.Select(n => Scene.Named(n).activeSelf));
         ad.InActiveClick();
-        Assert.True(dialog.activeSelf);
+        Assert.NotNull(Scene.Named("AdVideoDialog"));
         AdController.SetVideoReady(true);
         try
         {

@@ -57,13 +57,14 @@ public class PlatformTests
     [InlineData(null, true)]
     public void AndroidIdIsValidOnlyWhenListedOrAbsent(string deviceId, bool valid)
     {
+        var device = AndroidJavaObject.AndroidId;
         AndroidJavaObject.AndroidId = deviceId;
         try
         {
             Compose.Add<AndroidIdChecker>(Compose.Object("Checker"));
             Host.Frame(0.02f);
         }
-        finally { AndroidJavaObject.AndroidId = null; }
+        finally { AndroidJavaObject.AndroidId = device; }
         Assert.Equal(valid, AndroidIdChecker.Valid);
     }
 

@@ -17,7 +17,7 @@ public class TablesTests
     [Fact]
     public void DataBaseLoadsEveryTableOfTheGlobalCampaign()
     {
-        Assert.Equal(new[] { 2, 4, 2, 3, 2, 2, 2 }, new[] { Db.Units.Count(), Db.Buildings.Count(), Db.Technologies.Count(),
+        Assert.Equal(new[] { 2, 4, 2, 3, 3, 2, 2 }, new[] { Db.Units.Count(), Db.Buildings.Count(), Db.Technologies.Count(),
             Db.Abilities.Count(), Db.Squads.Count(), Db.News.Count(), Db.Spawns.Count() });
         MenuLoader.CampaignIndex = 1;
         var tutorial = new DataBase(0);
@@ -74,7 +74,7 @@ public class TablesTests
     }
 
     [Fact]
-    public void SquadRollRelocatesAnOverfullEchelon()
+    public void SquadRollRelocatesAnOverfullEchelonAndPicksAmongSameNamedPresets()
     {
         var log = Scene.Capture(() =>
         {
@@ -85,7 +85,8 @@ public class TablesTests
         });
         Assert.Contains("relocating", log);
         Assert.Contains("WRONG ECHELON 3", Scene.Capture(() => UnitPair.Parse("rat:3", GlobalParser.SeparatorParameter, "x")));
-        Assert.Equal(10, Db.Squads["raiders"].Units[0].Exp);
+        var raiders = Enumerable.Range(0, 50).Select(i => Db.Squads["raiders"].Units[0]).ToList();
+        Assert.Equal(new[] { "rat:4", "stalker:10" }, raiders.Select(u => u.UnitName + ":" + u.Exp).Distinct().OrderBy(n => n));
     }
 
     [Fact]

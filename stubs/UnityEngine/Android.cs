@@ -1,13 +1,13 @@
 // Stand-in for the Unity Android bridge (JNI): only Settings.Secure's android_id answers,
-// with the id the host gives (none by default).
+// with this device's id: 16 hex digits made at random once per run, unless a test sets another.
 using System;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        /// <summary>The device's android_id, as the host sets it.</summary>
-        public static string AndroidId;
+        /// <summary>The device's android_id.</summary>
+        public static string AndroidId = Guid.NewGuid().ToString("N").Substring(0, 16);
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
