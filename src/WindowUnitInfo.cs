@@ -19,18 +19,15 @@ public class WindowUnitInfo : BaseInterface
     public void Initialize(UnitContext context, bool canHire)
     {
         _context = context;
-        UnitHire = null;
         _name.text = GlobalSettings.Localization[context.Unit.UnitOriginalData.LocalizationKey];
         _hireButton.SetActive(canHire && context.Errors.Count == 0);
     }
 
     public void OnHireClick()
     {
-        var hire = UnitHire;
-        UnitHire = null;
-        if (hire != null)
+        if (UnitHire != null)
         {
-            hire(_context.Unit);
+            UnitHire(_context.Unit);
         }
         OnButtonBackPush();
     }
