@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -68,7 +69,11 @@ public class NewsTests
     [Fact]
     public void NewsLineShowsThePreviousPollsAnswerWithTheAnimationForItsLength()
     {
-        Scene.Menu();
+        lock (typeof(Server).GetField("exchange", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+        {
+            Server.recieveExtraLine = false;
+            Scene.Menu();
+        }
         Assert.True(Scene.Until(() => Server.recieveExtraLine));
         Assert.Equal("Line of the day", Server.ExtraLineString);
         Host.Run(10);
@@ -82,10 +87,9 @@ public class NewsTests
     [Fact]
     public void WhatsNewAsksWithTheBuildsTagAndKeepsTheAnswer()
     {
-        Server.recieveWhatsNew = true;
+        Server.WhatsNewString = string.Empty;
         Assert.True(ServerReceives(GoogleAnalytics.id + "<RUFTP><WaitForWhatsNew>", WhatsNewServer.WhatsNewCall));
-        Assert.True(Scene.Until(() => Server.recieveWhatsNew));
-        Assert.Equal("New in this version", Server.WhatsNewString);
+        Assert.True(Scene.Until(() => Server.WhatsNewString == "New in this version"));
         try { Assert.True(ServerReceives(GoogleAnalytics.id + "<POL><WaitForInfo>", () => Scene.Menu(RuntimePlatform.Android, () => Constants.IsPolishVersion = true))); }
         finally { Constants.IsPolishVersion = false; }
     }
