@@ -62,6 +62,7 @@ public class AnimationTiming : MonoBehaviour
             }
             if (GUI.Button(new Rect(Screen.width - 110, 10, 100, 20), "Clear"))
             {
+                CancelInvoke("SpawnEffect");
                 if(_spawnedUnit != null)
                     Destroy(_spawnedUnit.gameObject);
                 // Returns to unit selection; the next pick adds a fresh UnitView to the new

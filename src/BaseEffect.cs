@@ -36,12 +36,12 @@ public class BaseEffect {
                 result.Add(damage - fading);
                 return result;
 
-            // Splash adds the full damage twice, first directly and again when i is 0. With damage
-            // 10 and fading 2 it yields 10,10,8,6,4,2,0,-2,-4; values are not clamped at zero.
+            // Splash gives the full damage to the centre and the faded damage to each of the eight
+            // cells around it. With damage 10 and fading 2 it yields 10,8,8,8,8,8,8,8,8.
             case Spreading.splash:
                 result.Add(damage);
                 for (var i = 0; i < 8; i++)
-                    result.Add(damage - i*fading);
+                    result.Add(damage - fading);
                 return result;
 
             default:

@@ -8,8 +8,8 @@ public class ExtraLine : MonoBehaviour {
 	public static Animator ExtraAnimator;
 
 	void Start(){
-		StartCoroutine (SendAndRecieve());
 		ExtraAnimator = GetComponent<Animator>();
+		StartCoroutine (SendAndRecieve());
 	}
 
 	public void SetExtraLine(string ExtraLine){

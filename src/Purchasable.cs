@@ -40,7 +40,7 @@ public class Purchasable {
     public virtual bool IsVisible(Station station) {
         // Visibility counts any building, finished or not, and upgrades that depend on a
         // requirement also satisfy it.
-        return ConstructionReq.All(x => station.Buildings.Any(y => y.Original.SysName == x || y.Original.ConstructionType == ConstructionType.upgrade && y.Original.GetUpgradeDependences().Any(z => z == x))) && CheckFactionReq(station.Owner);
+        return (ConstructionReq == null || ConstructionReq.All(x => station.Buildings.Any(y => y.Original.SysName == x || y.Original.ConstructionType == ConstructionType.upgrade && y.Original.GetUpgradeDependences().Any(z => z == x)))) && CheckFactionReq(station.Owner);
     }
 
     public bool CheckTechnologyReq(Station station) {
@@ -49,9 +49,8 @@ public class Purchasable {
         }
         foreach (var requirement in TechReq) {
             var req = requirement;
-            // Fails if any building in the station lacks the tech, so every building must carry
-            // it.
-            if (station.Buildings.Any(w => !w.Technologies.Any(x => x.SysName == req)))
+            // Fails unless some building in the station carries the tech.
+            if (!station.Buildings.Any(w => w.Technologies.Any(x => x.SysName == req)))
                 return false;
         }
         return true;

@@ -23,6 +23,7 @@ public class Registration : MonoBehaviour
     private string defaultname = null;
     private string defaultpassword = null;
     private static string errorstring = null;
+    private static readonly char[] messageSeparators = { '$', '<' };
     #endregion
 
     void Start()
@@ -73,15 +74,15 @@ public class Registration : MonoBehaviour
 
 	private bool CheckData()
 	{
-		if (defaultname == Name.text) {
+		if (defaultname == Name.text || Name.text.IndexOfAny(messageSeparators) != -1) {
 			errorstring = "PLEASE,ENTER VALID NAME";
 			return false;
 		} 
-		if (defaultpassword == Password.text) {
+		if (defaultpassword == Password.text || Password.text.IndexOfAny(messageSeparators) != -1) {
 			errorstring = "PLEASE,ENTER VALID PASSWORD";
 			return false;
 		}
-		if (defaultemail == Email.text) {
+		if (defaultemail == Email.text || Email.text.IndexOfAny(messageSeparators) != -1) {
 			errorstring = "PLEASE,ENTER VALID EMAIL";
 			return false;
 		}

@@ -19,14 +19,12 @@ public class Response
         set
         {
             _isDone = value;
-            // OnDone runs at most once, and is cleared even when not yet done, so a later set
-            // never fires it.
+            // OnDone runs at most once, when done; until then it waits for a later set.
             if (OnDone != null && IsDone)
             {
                 OnDone();
+                OnDone = null;
             }
-
-            OnDone = null;
         }
     }
 

@@ -59,19 +59,23 @@ public class Server : MonoBehaviour
             receiveDone.WaitOne();
             Debug.Log("Response received :" + response);
             client.Shutdown(SocketShutdown.Both);
-            client.Close();
-            receiveDone.Reset();
-            connectDone.Reset();
-            sendDone.Reset();
         }
         catch (Exception e)
         {
             Debug.Log("Cant connect");
             Debug.Log(e.ToString());
         }
+        finally
+        {
+            if (client != null)
+                client.Close();
+            receiveDone.Reset();
+            connectDone.Reset();
+            sendDone.Reset();
+        }
     }
 
-    private static void SendMessage()
+    private static void SendMessage(object message)
     {
         lock (exchange)
         try
@@ -85,7 +89,7 @@ public class Server : MonoBehaviour
             // Connect to the remote endpoint.
             client.BeginConnect(remoteEP, new AsyncCallback(ConnectCallback), client);
             connectDone.WaitOne();
-            Send(client, MessageToServer);
+            Send(client, (string)message);
             sendDone.WaitOne();
             Receive(client);
             receiveDone.WaitOne();
@@ -103,14 +107,18 @@ public class Server : MonoBehaviour
             }
             Debug.Log("Response received :" + response);
             client.Shutdown(SocketShutdown.Both);
-            client.Close();
-            receiveDone.Reset();
-            connectDone.Reset();
-            sendDone.Reset();
         }
         catch (Exception e)
         {
             Debug.Log(e.ToString());
+        }
+        finally
+        {
+            if (client != null)
+                client.Close();
+            receiveDone.Reset();
+            connectDone.Reset();
+            sendDone.Reset();
         }
     }
 
@@ -130,6 +138,7 @@ public class Server : MonoBehaviour
         {
             Debug.Log("Cant connect");
             Debug.Log(e.ToString());
+            connectDone.Set();
         }
     }
 
@@ -137,6 +146,7 @@ public class Server : MonoBehaviour
     {
         try
         {
+            response = string.Empty;
             // Create the state object.
             StateObject state = new StateObject();
             state.workSocket = client;
@@ -146,6 +156,7 @@ public class Server : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.ToString());
+            receiveDone.Set();
         }
     }
 
@@ -175,20 +186,21 @@ public class Server : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.ToString());
+            receiveDone.Set();
         }
     }
 
     public static void SendMsgToServer(string data)
     {
         MessageToServer = data + "<EOF>";
-        ThreadStart ss = new ThreadStart(SendMessage);
+        ParameterizedThreadStart ss = new ParameterizedThreadStart(SendMessage);
         SecondThread = new Thread(ss);
-        SecondThread.Start();
+        SecondThread.Start(MessageToServer);
     }
 
     private static void Send(Socket client, String data)
     {
-        byte[] byteData = Encoding.ASCII.GetBytes(data);
+        byte[] byteData = Encoding.GetEncoding(1251).GetBytes(data);
         client.BeginSend(byteData, 0, byteData.Length, 0, new AsyncCallback(SendCallback), client);
     }
 
@@ -205,6 +217,7 @@ public class Server : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.ToString());
+            sendDone.Set();
         }
     }
 

@@ -69,6 +69,7 @@ public class SplashScreen : MonoBehaviour
 			DailyNewsRandom();
 		}
 		this.DailyNews.text=GlobalSettings.Localization.LocalizeString(_dayily);
+		CancelInvoke("OnHide");
 		_tween.PlayForward();
 		SplashClosed = false;
 		Invoke("OnShow", _tween.delay + _tween.duration);

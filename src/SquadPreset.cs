@@ -48,8 +48,8 @@ public class SquadPreset {
                         break;
                     }
 
-                    // Mutates the shared UnitPair, so the change persists into later rolls.
-                    remainPool[0].Echelon = echelon;
+                    // The rolled squad gets its own copy, so the preset's UnitPair keeps its echelon.
+                    Units[Units.IndexOf(remainPool[0])] = new UnitPair { UnitName = remainPool[0].UnitName, Echelon = echelon, Exp = remainPool[0].Exp };
                     remainPool.Remove(remainPool[0]);
                 }
             }

@@ -249,8 +249,8 @@ public class UnitOrderUI : MonoBehaviour {
 		var start = obj.transform.localPosition;
 		var end = toPosition;
 		var startRotation = obj.rotation;
-		var startScale = transform.localScale;
-		bool needScale = (startScale-toScale).magnitude<0.01f;
+		var startScale = obj.transform.localScale;
+		bool needScale = (startScale-toScale).magnitude>=0.01f;
 		for(float t = 0; t < time; t+=tk2dUITime.deltaTime){
 			if(obj==null)
 				yield break;

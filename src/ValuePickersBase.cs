@@ -29,11 +29,11 @@ public abstract class ValuePicker
     {
         source = source.Trim();
 
-        // Only one outer pair is removed, and only when the string both starts and ends with a
-        // bracket.
-        if (source.StartsWith("[") && source.EndsWith("]"))
+        // Outer pairs are removed while the string both starts and ends with a bracket and no
+        // operator stands outside them.
+        while (source.StartsWith("[") && source.EndsWith("]") && SearchForOuterSeparator(source) == -1)
         {
-            source = source.Substring(1, source.Length - 2);
+            source = source.Substring(1, source.Length - 2).Trim();
         }
 
         int outerSignIndex = SearchForOuterSeparator(source);
@@ -100,13 +100,12 @@ public abstract class ValuePicker
         switch (source[0])
         {
             case '#':
-                // The text after the sign must be a plain number; "#(0)" fails ParseFloat and
-                // throws.
-                var type = ParseFloat(source.Substring(1));
+                // The text after the sign is a number, written plain or in parentheses: "#0" or "#(0)".
+                var type = ParseFloat(source.Substring(1).Trim('(', ')'));
                 // A fractional index is truncated toward zero.
                 return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.TypeDependent, @Index = (int)type };
             case '$':
-                var index = ParseFloat(source.Substring(1));
+                var index = ParseFloat(source.Substring(1).Trim('(', ')'));
                 return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.Context, @Index = (int)index };
             default:
                 var value = ParseFloat(source);
@@ -154,9 +153,8 @@ public abstract class ValuePicker
             }
         }
 
-        // If every operator lies inside brackets, the first bracketed one is returned anyway,
-        // which splits inside that bracket.
-        return result;
+        // Every operator lies inside brackets, so there is no outer one.
+        return -1;
     }
 
     private static float ParseFloat(string source)
@@ -574,10 +572,10 @@ public class MultiplyValuePicker : BinaryValuePicker
     {
         get
         {
-            // This is only the true minimum when both ranges are non-negative, e.g. [-2,1]^[3,3]
-            // yields -6 here although -6 is also the real minimum, but [-2,-1]^[-3,-1] yields 6,
-            // which is above the real range.
-            return Left.MinimumValue * Right.MinimumValue;
+            // The smallest product of the bounds, so negative ranges are bounded too: [-2,-1]^[-3,-1]
+            // gives 1.
+            return Mathf.Min(Mathf.Min(Left.MinimumValue * Right.MinimumValue, Left.MinimumValue * Right.MaximumValue),
+                Mathf.Min(Left.MaximumValue * Right.MinimumValue, Left.MaximumValue * Right.MaximumValue));
         }
     }
 
@@ -588,7 +586,8 @@ public class MultiplyValuePicker : BinaryValuePicker
     {
         get
         {
-            return Left.MaximumValue * Right.MaximumValue;
+            return Mathf.Max(Mathf.Max(Left.MinimumValue * Right.MinimumValue, Left.MinimumValue * Right.MaximumValue),
+                Mathf.Max(Left.MaximumValue * Right.MinimumValue, Left.MaximumValue * Right.MaximumValue));
         }
     }
 }

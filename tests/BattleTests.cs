@@ -18,7 +18,6 @@ public class BattleTests
         battle = BattleCore.BattleController = new BattleController(units);
         var icon = Host.Prefab("Icon");
         var go = Compose.Object("Queue");
-        go.transform.localScale = Vector3.one * 1.1f;
         var first = Compose.Object("First", go);
         first.transform.localPosition = new Vector3(-60, 0, 0);
         return Compose.Add<UnitOrderUI>(go, "_iconPrefab", Compose.Add<UnitOrderUIItem>(icon, "_portrait", Compose.Add<UISprite>(icon)),

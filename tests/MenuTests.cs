@@ -29,6 +29,10 @@ public unsafe class MenuTests
         Assert.Equal(1f, GameObject.Find("MenuRoot").transform.localScale.x);
         Assert.True(Scene.Until(() => Persistant.Splash.SplashClosed));
         Assert.Equal(0, Panel("Splash").alpha);
+        Persistant.Splash.Hide();
+        Persistant.Splash.Show();
+        Host.Run(Persistant.Splash.Delay + 0.1f);
+        Assert.False(Persistant.Splash.SplashClosed);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -19,12 +20,17 @@ public class NewsTests
         finally { System.Console.SetOut(old); }
     }
 
+    private static object Exchange { get { return typeof(Server).GetField("exchange", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); } }
+
     [Fact]
     public void MainConnectsSendsTheConnectMessageAndPrintsTheReply()
     {
         var log = Scene.Capture(() => Assert.Equal(0, Server.Main(new string[0])));
         Assert.Contains("Socket connected to 127.0.0.1:11000", log);
         Assert.Contains("Response received :", log);
+        Server.Address = "127.0.0.2";
+        try { Assert.Contains("Cant connect", Scene.Capture(() => Assert.True(Task.Run(() => Server.Main(new string[0])).Wait(5000)))); }
+        finally { Server.Address = "127.0.0.1"; }
     }
 
     [Fact]
@@ -48,6 +54,7 @@ public class NewsTests
     [Theory]
     [InlineData("Name", "artyom", "PLEASE,ENTER VALID NAME")]
     [InlineData("Email", "artyom@example", "PLEASE,ENTER VALID EMAIL!!FUUUU")]
+    [InlineData("Password", "se$cret", "PLEASE,ENTER VALID PASSWORD")]
     public void RegistrationRefusesUnchangedOrMalformedFields(string field, string value, string error)
     {
         Scene.Menu();
@@ -69,7 +76,7 @@ public class NewsTests
     [Fact]
     public void NewsLineShowsThePreviousPollsAnswerWithTheAnimationForItsLength()
     {
-        lock (typeof(Server).GetField("exchange", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+        lock (Exchange)
         {
             Server.recieveExtraLine = false;
             Scene.Menu();
@@ -90,6 +97,7 @@ public class NewsTests
         Server.WhatsNewString = string.Empty;
         Assert.True(ServerReceives(GoogleAnalytics.id + "<RUFTP><WaitForWhatsNew>", WhatsNewServer.WhatsNewCall));
         Assert.True(Scene.Until(() => Server.WhatsNewString == "New in this version"));
+        Assert.True(ServerReceives("first", () => { lock (Exchange) { Server.SendMsgToServer("first"); Server.SendMsgToServer("second"); } }));
         try { Assert.True(ServerReceives(GoogleAnalytics.id + "<POL><WaitForInfo>", () => Scene.Menu(RuntimePlatform.Android, () => Constants.IsPolishVersion = true))); }
         finally { Constants.IsPolishVersion = false; }
     }

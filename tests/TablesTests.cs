@@ -104,7 +104,7 @@ public class TablesTests
     [Fact]
     public void AbilityDamageSpreadsByShape()
     {
-        Assert.Equal(new[] { 10, 10, 8, 6, 4, 2, 0, -2, -4 }, Db.Abilities["burst"].GetDamageByLvl(0));
+        Assert.Equal(new[] { 10, 8, 8, 8, 8, 8, 8, 8, 8 }, Db.Abilities["burst"].GetDamageByLvl(0));
         Assert.Equal(new[] { 6, 4 }, Db.Abilities["shot"].GetDamageByLvl(0));
         Assert.Empty(Db.Abilities["bite"].GetDamageByLvl(1));
     }
@@ -127,6 +127,7 @@ public class TablesTests
         Assert.True(Db.Buildings["barracks"].IsVisible(station));
         station.Buildings[0].IsConstucted = false;
         Assert.True(Db.Buildings["barracks"].IsVisible(station));
+        Assert.True(new Purchasable().IsVisible(station));
     }
 
     [Fact]
@@ -138,7 +139,8 @@ public class TablesTests
         station.Buildings[0].Technologies.Add(Db.Technologies["armor"]);
         Assert.True(Db.Technologies["Sharp"].AvailableForPurchase(station));
         station.Buildings.Add(Built("farm"));
-        Assert.False(Db.Technologies["Sharp"].AvailableForPurchase(station));
+        Assert.True(Db.Technologies["Sharp"].AvailableForPurchase(station));
+        Assert.False(Db.Technologies["Sharp"].CheckTechnologyReq(new Station()));
     }
 
     [Fact]
@@ -157,7 +159,7 @@ public class TablesTests
     [Fact]
     public void PickerFormulaParsesParametersAndRuntimeValues()
     {
-        var picker = ValuePicker.Parse("[1 / 2 ^ #0 ^ $1]");
+        var picker = ValuePicker.Parse("[1 / 2 ^ #(0) ^ $(1)]");
         var parameters = picker.ParametrizedPickers;
         Assert.Equal(new[] { ParameterValuePicker.ParameterType.TypeDependent, ParameterValuePicker.ParameterType.Context }, parameters.Select(p => p.Type));
         Assert.Equal(new[] { 0, 1 }, parameters.Select(p => p.Index));
@@ -169,7 +171,6 @@ public class TablesTests
         initiative.Unit = new UnitData { UnitOriginalData = Db.Units["stalker"] };
         Assert.Single(ValuePicker.Parse("[Self:Health|1]").RuntimePickers);
         Assert.Equal(8, initiative.Value);
-        Assert.ThrowsAny<System.Exception>(() => ValuePicker.Parse("#(0)"));
     }
 
     [Fact]
@@ -180,5 +181,6 @@ public class TablesTests
         Assert.Equal(4, picker.MaximumValue);
         Assert.InRange(picker.Value, 1, 4);
         Assert.Equal(6, ValuePicker.Parse("[[1|2] + [2|4]]").MaximumValue);
+        Assert.Equal(8, ValuePicker.Parse("[2|4]^[1|2]").MaximumValue);
     }
 }

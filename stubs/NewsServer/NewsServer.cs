@@ -26,7 +26,7 @@ public static class NewsServer
                 var buffer = new byte[256];
                 int read;
                 while (!message.ToString().Contains("<EOF>") && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
-                    message.Append(Encoding.ASCII.GetString(buffer, 0, read));
+                    message.Append(encoding.GetString(buffer, 0, read));
                 Console.WriteLine("Received: " + message);
                 var text = message.ToString();
                 var answer = text.Contains("<WaitForInfo>") ? "<ExtraLine>" + extraLine

@@ -143,6 +143,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time)); }
 
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.Owner == this && c.Method == methodName); }
+
         public static void print(object message) { Debug.Log(message); }
     }
 
