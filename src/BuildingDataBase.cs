@@ -86,9 +86,8 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
         else {
             newBuilding.UnConstructableByPlayer = false;
         }
-        // Index 3 is the ConstructionType column; parsing ignores case and throws on an unknown
-        // name.
-        newBuilding.ConstructionType = (ConstructionType) Enum.Parse(typeof (ConstructionType), strings[3], true);
+        // Parsing ignores case and throws on an unknown name.
+        newBuilding.ConstructionType = (ConstructionType) Enum.Parse(typeof (ConstructionType), strings[(int) DataColumns.ConstructionType], true);
         newBuilding.ConstructionReq = new List<string>();
         if (strings[(int) DataColumns.RequireConstruction] != "none") {
             var constructionReq = strings[(int) DataColumns.RequireConstruction].ToLower().Split(GlobalParser.SeparatorList, StringSplitOptions.RemoveEmptyEntries);

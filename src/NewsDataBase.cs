@@ -57,7 +57,7 @@ public class NewsDataBase : EnumerableEntityDataBase<News> {
         var text = split[(int) Columns.Localization_Title];
         var pictureName = split[(int) Columns.Localization_Text];
         var image = string.Empty;
-        if (split.Count() > 3) {
+        if (split.Count() > (int) Columns.Picture_name) {
             image = split[(int) Columns.Picture_name];
             if (image == "none") {
                 image = string.Empty;

@@ -151,7 +151,7 @@ public class Server : MonoBehaviour
             StateObject state = new StateObject();
             state.workSocket = client;
             // Begin receiving the data from the remote device.
-            client.BeginReceive(state.buffer, 0, 256, 0, new AsyncCallback(ReceiveCallback), state);
+            client.BeginReceive(state.buffer, 0, StateObject.BufferSize, 0, new AsyncCallback(ReceiveCallback), state);
         }
         catch (Exception e)
         {
@@ -171,7 +171,7 @@ public class Server : MonoBehaviour
             if (bytesRead > 0)
             {
                 state.sb.Append(Encoding.GetEncoding(1251).GetString(state.buffer, 0, bytesRead));
-                client.BeginReceive(state.buffer, 0, 256, 0, new AsyncCallback(ReceiveCallback), state);
+                client.BeginReceive(state.buffer, 0, StateObject.BufferSize, 0, new AsyncCallback(ReceiveCallback), state);
             }
             else
             {

@@ -60,7 +60,7 @@ public class SquadPresetDataBase : EnumerableEntityDataBase<SquadPreset> {
     }
 
     /// <summary>
-    /// Columns from index 2 onward are slots; each holds alternatives, and "empty" is a valid
+    /// Columns from Units onward are slots; each holds alternatives, and "empty" is a valid
     /// choice that yields no unit.
     /// </summary>
     private SquadPreset Parse(string source) {
@@ -76,7 +76,7 @@ public class SquadPresetDataBase : EnumerableEntityDataBase<SquadPreset> {
             squadPreset.SquadAiName = (SquadAiName)Enum.Parse(typeof(SquadAiName), split[(int) DataColumns.AiName], true);
         }
 
-        for (var i = 2; i < split.Count(); ++i) {
+        for (var i = (int) DataColumns.Units; i < split.Count(); ++i) {
             var splited = split[i].Split(GlobalParser.SeparatorArguments, StringSplitOptions.RemoveEmptyEntries);
             if(splited.Length < 1)continue;
             var newParsedUnits = new List<UnitPair>();
