@@ -39,7 +39,7 @@ public class AnimationTiming : MonoBehaviour
             for (var i = 0; i < _units.Count; i++)
             {
                 // One button per prefab, stacked 20 pixels apart from the top-left corner.
-                if (GUI.Button(new Rect(10, 10 + i * 20, 100, 20), _units[i].gameObject.name))
+                if (GUI.Button(new Rect(10, 10 + i * 20, 100, 20), _units[i].name))
                 {
                     var unit = GameObject.Instantiate(_units[i]) as GameObject;
                     InitializeUnit(unit);

@@ -218,8 +218,7 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
             foreach (var reqCon in pair.Value.ConstructionReq) {
                 reqCons += reqCon + "|";
             }
-            var reqRes = string.Empty;
-            reqRes = "f=" + pair.Value.ResourceReq.Food + " m=" + pair.Value.ResourceReq.Money;
+            var reqRes = "f=" + pair.Value.ResourceReq.Food + " m=" + pair.Value.ResourceReq.Money;
             var reqFactions = string.Empty;
             foreach (var reqRes1 in pair.Value.RelationRequirements) {
                 reqFactions += reqRes1.Faction + "=" + reqRes1.FactionRelation + "|";

@@ -14,8 +14,7 @@ public class ExtraLine : MonoBehaviour {
 
 	public void SetExtraLine(string ExtraLine){
 		ExtraLineLabel.text = ExtraLine;
-		int _length = ExtraLine.Length;
-		if (_length > 100){
+		if (ExtraLine.Length > 100){
 			ExtraAnimator.Play("ExtraLineAnim");
 		}
 		else{

@@ -71,7 +71,7 @@ public class LockScreenDataBase {
         var currentStatus = GetImageStatus(image);
         // Status only moves upward, so re-completing a quest never resets a seen image back to
         // new.
-        if ((int)currentStatus < (int)status)
+        if (currentStatus < status)
         {
             PlayerPrefs.SetInt(image.ToString().ToLower(), (int)status);
         }

@@ -48,9 +48,8 @@ public class Purchasable {
             return true;
         }
         foreach (var requirement in TechReq) {
-            var req = requirement;
             // Fails unless some building in the station carries the tech.
-            if (!station.Buildings.Any(w => w.Technologies.Any(x => x.SysName == req)))
+            if (!station.Buildings.Any(w => w.Technologies.Any(x => x.SysName == requirement)))
                 return false;
         }
         return true;

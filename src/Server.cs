@@ -33,8 +33,7 @@ public class Server : MonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(this);
-        ThreadStart ts = new ThreadStart(StartClient);
-        mThread = new Thread(ts);
+        mThread = new Thread(StartClient);
         mThread.Start();
         print("Thread done...");
     }
@@ -193,8 +192,7 @@ public class Server : MonoBehaviour
     public static void SendMsgToServer(string data)
     {
         MessageToServer = data + "<EOF>";
-        ParameterizedThreadStart ss = new ParameterizedThreadStart(SendMessage);
-        SecondThread = new Thread(ss);
+        SecondThread = new Thread(SendMessage);
         SecondThread.Start(MessageToServer);
     }
 

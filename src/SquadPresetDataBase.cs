@@ -73,7 +73,7 @@ public class SquadPresetDataBase : EnumerableEntityDataBase<SquadPreset> {
 
         // The AI name stays at its default when the cell is empty or "none".
         if (!string.IsNullOrEmpty(name) && !string.Equals(name, "none", StringComparison.OrdinalIgnoreCase)) {
-            squadPreset.SquadAiName = (SquadAiName)Enum.Parse(typeof(SquadAiName), split[(int) DataColumns.AiName], true);
+            squadPreset.SquadAiName = (SquadAiName)Enum.Parse(typeof(SquadAiName), name, true);
         }
 
         for (var i = (int) DataColumns.Units; i < split.Count(); ++i) {

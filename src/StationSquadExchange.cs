@@ -78,8 +78,6 @@ public class StationSquadExchange : BaseInterface
         UnitAvatar currUnit = unitGO.GetComponentInChildren<UnitAvatar>();
         UnityEngine.Debug.LogWarning(from.name);
         UnityEngine.Debug.LogWarning(to.name);
-        var position = new Vector3();
-        position = unitGO.transform.position;
 
         if(to != from)
         {

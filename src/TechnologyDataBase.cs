@@ -200,10 +200,9 @@ public class TechnologyDataBase : EnumerableEntityDataBase<TechnologyData>
                 construcs += value + "|";
             }
 
-            var resources = string.Empty;
             // Resources always print as food and money only, since those are the only two fields
             // Parse fills.
-            resources = "f=" + kvp.Value.ResourceReq.Food + " m=" + kvp.Value.ResourceReq.Money;
+            var resources = "f=" + kvp.Value.ResourceReq.Food + " m=" + kvp.Value.ResourceReq.Money;
 
             var techReqs = string.Empty;
             foreach (var value in kvp.Value.TechReq)

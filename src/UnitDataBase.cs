@@ -107,7 +107,7 @@ public class UnitDataBase : EnumerableEntityDataBase<UnitOriginalData>
         // Empty cells are dropped, which shifts all later columns; every column must hold a value.
         string[] oneUnitString =
             unitString.Split(GlobalParser.SeparatorColumns, StringSplitOptions.RemoveEmptyEntries)
-                .Select(x => x.Trim()).ToArray(); ;
+                .Select(x => x.Trim()).ToArray();
 
         unitData.SysName = oneUnitString[(int)DataColumns.Sysname];
         unitData.Tag = oneUnitString[(int)DataColumns.Tag];
@@ -172,10 +172,6 @@ public class UnitDataBase : EnumerableEntityDataBase<UnitOriginalData>
 
         unitData.XpLvls = new List<int>(argumentsList.Length);
 
-
-        // Replaces the list allocated just above, so the capacity given there is discarded.
-        unitData.XpLvls = new List<int>();
-
         foreach (var argument in argumentsList)
         {
             unitData.XpLvls.Add(int.Parse(argument));
@@ -198,7 +194,7 @@ public class UnitDataBase : EnumerableEntityDataBase<UnitOriginalData>
 
         unitData.Abilities = new List<AbilityRequirementsInfo>();
         // Every remaining cell becomes one ability, in row order.
-        for (int i = (int)UnitDataBase.DataColumns.FirstAbility; i < oneUnitString.Length; i++)
+        for (int i = (int)DataColumns.FirstAbility; i < oneUnitString.Length; i++)
         {
             unitData.Abilities.Add(new AbilityRequirementsInfo(oneUnitString[i]));
         }

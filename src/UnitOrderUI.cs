@@ -246,27 +246,26 @@ public class UnitOrderUI : MonoBehaviour {
 	public IEnumerator MoveIcon(Transform obj, float time, Vector3 toPosition, Quaternion toRotation, Vector3 toScale){
 		if(obj == null)
 			yield break;
-		var start = obj.transform.localPosition;
-		var end = toPosition;
+		var start = obj.localPosition;
 		var startRotation = obj.rotation;
-		var startScale = obj.transform.localScale;
+		var startScale = obj.localScale;
 		bool needScale = (startScale-toScale).magnitude>=0.01f;
 		for(float t = 0; t < time; t+=tk2dUITime.deltaTime){
 			if(obj==null)
 				yield break;
 			float nt = t/time;
-			obj.transform.localPosition = Vector3.Lerp(start,end, Interpolate.Ease01(_easing, nt));
-			obj.transform.localRotation = Quaternion.Lerp(startRotation, toRotation, nt);
+			obj.localPosition = Vector3.Lerp(start,toPosition, Interpolate.Ease01(_easing, nt));
+			obj.localRotation = Quaternion.Lerp(startRotation, toRotation, nt);
 			if(needScale)
-				obj.transform.localScale = Vector3.Lerp(startScale,toScale,nt);
+				obj.localScale = Vector3.Lerp(startScale,toScale,nt);
 			yield return null;
 		}
 		if(obj==null)
 			yield break;
-		obj.transform.localPosition = end;
+		obj.localPosition = toPosition;
 		if(needScale)
-			obj.transform.localScale = toScale;
-		obj.transform.rotation = toRotation;
+			obj.localScale = toScale;
+		obj.rotation = toRotation;
 	}
 
 	void Hide()

@@ -92,7 +92,7 @@ public abstract class ValuePicker
             var type = (CharacteristicType)Enum.Parse(typeof(CharacteristicType), characteristic, true);
             var target = (RuntimeValuePicker.RuntimePickerTargetType)Enum.Parse(typeof(RuntimeValuePicker.RuntimePickerTargetType), sourceTarget, true);
 
-            return new RuntimeValuePicker() { @Characteristic = type, Target = target };
+            return new RuntimeValuePicker() { Characteristic = type, Target = target };
         }
 
         // An empty operand (for example text around a lone operator) throws here because source[0]
@@ -103,10 +103,10 @@ public abstract class ValuePicker
                 // The text after the sign is a number, written plain or in parentheses: "#0" or "#(0)".
                 var type = ParseFloat(source.Substring(1).Trim('(', ')'));
                 // A fractional index is truncated toward zero.
-                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.TypeDependent, @Index = (int)type };
+                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.TypeDependent, Index = (int)type };
             case '$':
                 var index = ParseFloat(source.Substring(1).Trim('(', ')'));
-                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.Context, @Index = (int)index };
+                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.Context, Index = (int)index };
             default:
                 var value = ParseFloat(source);
                 return new NumericValuePicker() { NumericValue = value };
@@ -159,11 +159,9 @@ public abstract class ValuePicker
 
     private static float ParseFloat(string source)
     {
-        var numericsource = source;
-
         float result;
         // Throws instead of returning a default, so a malformed table cell stops parsing.
-        if (!float.TryParse(numericsource, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+        if (!float.TryParse(source, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
         {
             throw new Exception(string.Format("ValuePicker parse for string '{0}' failed. Bad float", source));
         }

@@ -64,7 +64,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         internal bool InScene { get { return !destroyed && !transform.root.gameObject.asset; } }
