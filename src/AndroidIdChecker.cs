@@ -16,17 +16,17 @@ public class AndroidIdChecker : MonoBehaviour
 
     public void Start()
     {
-        using (var clazz = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var activity = clazz.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 using (var resolver = activity.Call<AndroidJavaObject>("getContentResolver"))
                 {
-                    using (var clazz2 = new AndroidJavaClass("android.provider.Settings$Secure"))
+                    using (var secureClass = new AndroidJavaClass("android.provider.Settings$Secure"))
                     {
                         // Reads Settings.Secure android_id through the JNI bridge; each Java
                         // handle is released by its using block.
-                        _deviceId = clazz2.CallStatic<string>("getString", resolver, "android_id");
+                        _deviceId = secureClass.CallStatic<string>("getString", resolver, "android_id");
                     }
                 }
             }

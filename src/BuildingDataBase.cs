@@ -24,7 +24,7 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
         MaxPerStation,
         MaxPerPlayer,
         Storage,
-        BuidTime,
+        BuildTime,
         SpriteName
     }
 
@@ -136,8 +136,8 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
         //bonses
         newBuilding.Technologies = new List<string>();
         if (strings[(int) DataColumns.Technologies] != "none") {
-            var tecchString = strings[(int) DataColumns.Technologies].Split(GlobalParser.SeparatorList, StringSplitOptions.RemoveEmptyEntries);
-            foreach (var techs in tecchString) {
+            var techString = strings[(int) DataColumns.Technologies].Split(GlobalParser.SeparatorList, StringSplitOptions.RemoveEmptyEntries);
+            foreach (var techs in techString) {
                 newBuilding.Technologies.Add(techs);
             }
         }
@@ -202,8 +202,8 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
         if (strings[(int) DataColumns.Storage] != "none") {
             newBuilding.StorageCapacity = int.Parse(strings[(int) DataColumns.Storage]);
         }
-        if (strings[(int) DataColumns.BuidTime] != "none") {
-            newBuilding.BuildTime = int.Parse(strings[(int) DataColumns.BuidTime]);
+        if (strings[(int) DataColumns.BuildTime] != "none") {
+            newBuilding.BuildTime = int.Parse(strings[(int) DataColumns.BuildTime]);
         }
         newBuilding.SpriteName = strings[(int) DataColumns.SpriteName];
         return newBuilding;
@@ -220,8 +220,8 @@ public class BuildingDataBase : EnumerableEntityDataBase<BuildingOriginalData> {
             }
             var reqRes = "f=" + pair.Value.ResourceReq.Food + " m=" + pair.Value.ResourceReq.Money;
             var reqFactions = string.Empty;
-            foreach (var reqRes1 in pair.Value.RelationRequirements) {
-                reqFactions += reqRes1.Faction + "=" + reqRes1.FactionRelation + "|";
+            foreach (var relationReq in pair.Value.RelationRequirements) {
+                reqFactions += relationReq.Faction + "=" + relationReq.FactionRelation + "|";
             }
             var hire = string.Empty;
             foreach (var hireUnit in pair.Value.UnitsToHire) {

@@ -12,9 +12,9 @@ public class ExtraLine : MonoBehaviour {
 		StartCoroutine (SendAndRecieve());
 	}
 
-	public void SetExtraLine(string ExtraLine){
-		ExtraLineLabel.text = ExtraLine;
-		if (ExtraLine.Length > 100){
+	public void SetExtraLine(string extraLine){
+		ExtraLineLabel.text = extraLine;
+		if (extraLine.Length > 100){
 			ExtraAnimator.Play("ExtraLineAnim");
 		}
 		else{

@@ -26,7 +26,7 @@ public static class GlobalSettings
 		get { return Screen.width < 1024 ? UILayout.Phone : UILayout.Tablet; }
 	}
 
-	public static void SetLocalistaion(GameLocalization.Language language)
+	public static void SetLocalization(GameLocalization.Language language)
 	{
 		PlayerPrefs.SetInt(LanguageKey, (int)language);
 		Localization.CurrentLanguage = language;

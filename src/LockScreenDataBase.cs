@@ -5,7 +5,7 @@ using UnityEngine;
 public class LockScreenDataBase {
 
     /// <summary>
-    /// Keys match ignoring case, and ProseedQuest lowercases the name anyway, so mixed-case keys
+    /// Keys match ignoring case, and ProceedQuest lowercases the name anyway, so mixed-case keys
     /// such as Redz_3 still match.
     /// </summary>
     public static Dictionary<string, LockImage> QuestToImages = new Dictionary<string, LockImage>(StringComparer.OrdinalIgnoreCase)
@@ -51,7 +51,7 @@ public class LockScreenDataBase {
         return false;
     }
 
-    public static void ProseedQuest(string questName)
+    public static void ProceedQuest(string questName)
     {
         questName = questName.ToLower();
         if (QuestToImages.ContainsKey(questName))

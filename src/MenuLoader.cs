@@ -424,7 +424,7 @@ public class MenuLoader : MonoBehaviour
 		MainFont.GetComponent<UIFont>().atlas = EngRusFont.GetComponent<UIFont>().atlas;
 		MainFont.GetComponent<UIFont>().bmFont = EngRusFont.GetComponent<UIFont>().bmFont;
 		MainFont.GetComponent<UIFont>().replacement = EngRusFont.GetComponent<UIFont>().replacement;
-		GlobalSettings.SetLocalistaion (GameLocalization.Language.En);
+		GlobalSettings.SetLocalization (GameLocalization.Language.En);
 	}
 
 	public void SetLocalizationRussian()
@@ -432,7 +432,7 @@ public class MenuLoader : MonoBehaviour
 		MainFont.GetComponent<UIFont>().atlas = EngRusFont.GetComponent<UIFont>().atlas;
 		MainFont.GetComponent<UIFont>().bmFont = EngRusFont.GetComponent<UIFont>().bmFont;
 		MainFont.GetComponent<UIFont>().replacement = EngRusFont.GetComponent<UIFont>().replacement;
-		GlobalSettings.SetLocalistaion (GameLocalization.Language.Rus);
+		GlobalSettings.SetLocalization (GameLocalization.Language.Rus);
 	}
 
 	public void SetLocalizationPolish()
@@ -440,7 +440,7 @@ public class MenuLoader : MonoBehaviour
 		MainFont.GetComponent<UIFont>().atlas = PolishFont.GetComponent<UIFont>().atlas;
 		MainFont.GetComponent<UIFont>().bmFont = PolishFont.GetComponent<UIFont>().bmFont;
 		MainFont.GetComponent<UIFont>().replacement = PolishFont.GetComponent<UIFont>().replacement;
-		GlobalSettings.SetLocalistaion (GameLocalization.Language.Pol);
+		GlobalSettings.SetLocalization (GameLocalization.Language.Pol);
 	}
 
 	public void OnRatePush()

@@ -32,7 +32,7 @@ public class Purchasable {
     /// Resources are checked separately.
     /// </summary>
     public virtual bool AvailableForPurchase(Station station) {
-        return CheckConstrunctionReq(station, true)
+        return CheckConstructionReq(station, true)
                && CheckTechnologyReq(station)
                && CheckFactionReq(station.Owner);
     }
@@ -55,11 +55,11 @@ public class Purchasable {
         return true;
     }
 
-    public virtual bool CheckConstrunctionReq(Station station, bool useOnlyActiveBuildings) {
+    public virtual bool CheckConstructionReq(Station station, bool useOnlyActiveBuildings) {
         if (ConstructionReq == null || ConstructionReq.Count == 0) {
             return true;
         }
-        return ConstructionReq.All(requirement => station.Buildings.Any(x => x.IsConstucted && (!useOnlyActiveBuildings || x.IsActive) && (x.Original.SysName == requirement || x.Original.ConstructionType == ConstructionType.upgrade && x.Original .GetUpgradeDependences() .Any(y => y == requirement))));
+        return ConstructionReq.All(requirement => station.Buildings.Any(x => x.IsConstructed && (!useOnlyActiveBuildings || x.IsActive) && (x.Original.SysName == requirement || x.Original.ConstructionType == ConstructionType.upgrade && x.Original .GetUpgradeDependences() .Any(y => y == requirement))));
     }
 
     public bool CheckResourceReq(Player builder) {

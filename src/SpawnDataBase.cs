@@ -74,7 +74,7 @@ public class SpawnDataBase : EnumerableEntityDataBase<SpawnOriginalData> {
         spawnData.Period = int.Parse(split[(int) DataColumns.Period]);
         spawnData.Charges = int.Parse(split[(int) DataColumns.Charges]);
         spawnData.Squad = split[(int) DataColumns.Squad];
-        spawnData.Incon = split[(int) DataColumns.Icon];
+        spawnData.Icon = split[(int) DataColumns.Icon];
         return spawnData;
     }
 }

@@ -9,5 +9,5 @@ public class SpawnOriginalData {
     public int Period;
     public int Charges;
     public string Squad;
-    public string Incon;
+    public string Icon;
 }

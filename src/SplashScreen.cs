@@ -10,7 +10,7 @@ public class SplashScreen : MonoBehaviour
 	
 	public UILabel DailyNews;
 	
-	private string _dayily;
+	private string _dailyTip;
 	
 	public Transform[] LoadScreens;
 	
@@ -39,7 +39,7 @@ public class SplashScreen : MonoBehaviour
 	/// True means the next Show picks a new load screen and tip. Show clears it and Hide sets it
 	/// again, so repeated Show calls keep the same screen and add no second copy.
 	/// </summary>
-	private bool checker=true;
+	private bool _pickNewScreen=true;
 	
 	private Action _onDialogAction;
 	
@@ -55,20 +55,20 @@ public class SplashScreen : MonoBehaviour
 	{
 		// The int overload excludes the upper bound, so with HintsCount 5 the tip index is 0 to 4.
 		var random=UnityEngine.Random.Range(0,this.HintsCount);
-		_dayily=" metro_helper_tip_"+random;
+		_dailyTip=" metro_helper_tip_"+random;
 		
-		checker=false;
+		_pickNewScreen=false;
 	}
 	
 	public void Show()
 	{
-		if (checker==true){
+		if (_pickNewScreen){
 			var randomLoadScreen=UnityEngine.Random.Range(0,this.LoadScreens.Length);
 			LoadScreen=NGUITools.AddChild(this.LoaderPoint,this.LoadScreens[randomLoadScreen].gameObject);
 			
 			DailyNewsRandom();
 		}
-		this.DailyNews.text=GlobalSettings.Localization.LocalizeString(_dayily);
+		this.DailyNews.text=GlobalSettings.Localization.LocalizeString(_dailyTip);
 		CancelInvoke("OnHide");
 		_tween.PlayForward();
 		SplashClosed = false;
@@ -121,7 +121,7 @@ public class SplashScreen : MonoBehaviour
 	
 	public void Hide()
 	{
-		checker=true;
+		_pickNewScreen=true;
 		if (LoadScreen!=null){
 			Destroy(LoadScreen);
 		}

@@ -43,8 +43,7 @@ public class StationSquadExchange : BaseInterface
     /// </summary>
     public void Initialize(Squad initialSquad, List<Squad> squadsToExchange)
     {
-        // Becomes true once a toggle has been preselected.
-        bool first = false;
+        bool preselected = false;
         _initialSquad = initialSquad;
         foreach (var sq in squadsToExchange)
 		{
@@ -52,28 +51,28 @@ public class StationSquadExchange : BaseInterface
 				continue;
 			
 			var go = NGUITools.AddChild(_squadsGrid.gameObject, _squadToggleOriginal.gameObject);
-			var squad = go.GetComponent<SquadToggle>();
-            squad.Initialize(sq);
-            squad.OnSelected += OnSquadSelected;
-            if (!first)
+			var toggle = go.GetComponent<SquadToggle>();
+            toggle.Initialize(sq);
+            toggle.OnSelected += OnSquadSelected;
+            if (!preselected)
             {
-                squad.Selected = true;
+                toggle.Selected = true;
             }
-            first = true;
+            preselected = true;
         }
         _squadsGrid.Reposition();
 
         FillSquad(_initialSquad, _initialSquadSprite, _initialSquadGUI);
         FillIconBySquad(_initialSquadSpriteHeader, _initialSquad);
-        _selectedDragAnchor.OnDragIn += UnitUnitDraged;
-        _initialDragAnchor.OnDragIn += UnitUnitDraged;
+        _selectedDragAnchor.OnDragIn += UnitDragged;
+        _initialDragAnchor.OnDragIn += UnitDragged;
     }
 
     /// <summary>
     /// Moves a dropped unit to the other squad only if the target holds fewer than MaxSquadCapacity
     /// units. A drop on its own anchor, or onto a full squad, changes nothing.
     /// </summary>
-    void UnitUnitDraged(GameObject unitGO, DragAnchor from, DragAnchor to)
+    void UnitDragged(GameObject unitGO, DragAnchor from, DragAnchor to)
     {
         UnitAvatar currUnit = unitGO.GetComponentInChildren<UnitAvatar>();
         UnityEngine.Debug.LogWarning(from.name);
@@ -132,12 +131,12 @@ public class StationSquadExchange : BaseInterface
         {
 			var go = NGUITools.AddChild(squadGUI.gameObject, _portraitPrefab.gameObject);
 
-			var port = go.GetComponent<UnitAvatar>();
-			squadGUI.AddUnit(port);
+			var avatar = go.GetComponent<UnitAvatar>();
+			squadGUI.AddUnit(avatar);
 			// Only units that can still move this turn can be dragged.
-			port.SetDrag(unit.XmlData.CanMoveThisTurn);
-            port.Initialize(unit,true);
-            port.Click += OnAvatarClick;
+			avatar.SetDrag(unit.XmlData.CanMoveThisTurn);
+            avatar.Initialize(unit,true);
+            avatar.Click += OnAvatarClick;
         }
         squadGUI.Initialize();
         FillIconBySquad(sprite, squad);

@@ -46,7 +46,7 @@ public class StationUnitsHire : BaseInterface
             {
                 unitContext.Errors.Add("no_money_for_unit_hire");
             }
-            if (unit.HireInfo.HasRealtionReqs && MapCore.Map.HumanPlayer.GetRelation(unit.HireInfo.RelationRequirement.Faction) < unit.HireInfo.RelationRequirement.FactionRelation)
+            if (unit.HireInfo.HasRelationReqs && MapCore.Map.HumanPlayer.GetRelation(unit.HireInfo.RelationRequirement.Faction) < unit.HireInfo.RelationRequirement.FactionRelation)
             {
                 // The faction is appended after '*' in the error key.
                 unitContext.Errors.Add("no_reputation_for_hire" + "*" + unit.HireInfo.RelationRequirement.Faction);

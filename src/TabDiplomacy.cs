@@ -8,7 +8,7 @@ public class TabDiplomacy : MonoBehaviour
     [SerializeField]
     private UILabel _relation;
 
-    public void Initalize(Faction faction)
+    public void Initialize(Faction faction)
     {
         _faction.text = GlobalSettings.Localization[GlobalSettings.CreateFactionNameKey(faction)];
         _relation.text = GlobalSettings.Localization["relation-" + MapCore.Map.HumanPlayer.GetRelation(faction).ToString().ToLower()];

@@ -9,7 +9,7 @@ public class TempDiplomacyWindow : BaseInterface {
     /// </summary>
     public void Initialize(Faction faction = Faction.Hanse)
     {
-        _tabDiplomacy.Initalize(faction);
+        _tabDiplomacy.Initialize(faction);
     }
 
     public override void OnButtonBackPush()

@@ -30,7 +30,7 @@ public class TutoralObject : MonoBehaviour
         }
     }
 
-    public static void StartTutfrom(int step)
+    public static void StartTutorialFrom(int step)
     {
         GlobalTutorial.tutorialcount = step;
     }

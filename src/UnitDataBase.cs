@@ -29,7 +29,7 @@ public class UnitDataBase : EnumerableEntityDataBase<UnitOriginalData>
         TextureName,          // текстура модели getdamage*:::для второго уровня на 4м столбце 1 ::::(mark, militia, general)                          
         TakeDamageEffect,     // Эффект при получении урона
         AvatarName,           // с бою
-        Evesaion,             // ловкость+bonus
+        Evasion,              // ловкость+bonus
         Accuracy,             // точность+bonus
         Resistance,           // "сопротивляемость Physic:Fire:Electric:Poison"
         ActionPoints,         // ходы в  секунду+bonus
@@ -147,7 +147,7 @@ public class UnitDataBase : EnumerableEntityDataBase<UnitOriginalData>
         }
 
         unitData.Accuracy = int.Parse(oneUnitString[(int)DataColumns.Accuracy]);
-        unitData.Evasion = int.Parse(oneUnitString[(int)DataColumns.Evesaion]);
+        unitData.Evasion = int.Parse(oneUnitString[(int)DataColumns.Evasion]);
         unitData.ActionPoints = int.Parse(oneUnitString[(int)DataColumns.ActionPoints]);
 
         // Needs at least four values in ResistanceType order (Physic, Fire, Electric, Poison);

@@ -100,7 +100,7 @@ public class UnitOrderUI : MonoBehaviour {
 
 		var newOrder = BattleCore.BattleController.GetNextUnitsInOrder(_size);
 		var toSpawnList = newOrder.Except(_oldOrder);
-		var tempList = newOrder.Intersect(_oldOrder).ToList();
+		var keptList = newOrder.Intersect(_oldOrder).ToList();
 		
 		var deleteList = _icons.Where(x=>newOrder.All(y=>y!=x.Target)).ToList();
 
@@ -113,7 +113,7 @@ public class UnitOrderUI : MonoBehaviour {
 		
 		// Units that moved later in the order are lifted, placed raised above their new slot, and
 		// dropped in together with the new icons.
-		var moveLeftList = tempList.Where(x=>_oldOrder.IndexOf(x)<newOrder.IndexOf(x)).ToList();
+		var moveLeftList = keptList.Where(x=>_oldOrder.IndexOf(x)<newOrder.IndexOf(x)).ToList();
 		var moveLeftIconList = _icons.Where(x=>moveLeftList.Any(y=>x.Target==y)).ToList();
 
 		var moveList =  new List<UnitOrderUIItem>();
@@ -150,7 +150,7 @@ public class UnitOrderUI : MonoBehaviour {
 
 		// Units that moved earlier slide sideways. forceMoveRight slides every icon so that a
 		// changed _hOffset takes effect.
-		var moveRightList = tempList.Where(x=>_oldOrder.IndexOf(x)>newOrder.IndexOf(x)).ToList();
+		var moveRightList = keptList.Where(x=>_oldOrder.IndexOf(x)>newOrder.IndexOf(x)).ToList();
 
 		if(!forceMoveRight)
 			moveList = _icons.Where(x=>moveRightList.Any(y=>x.Target==y)).ToList();
@@ -167,10 +167,10 @@ public class UnitOrderUI : MonoBehaviour {
 			if (MenuLoader.CampaignIndex == 1) {
 				battlestepcount++;
 				if(battlestepcount == 4){
-					TutoralObject.StartTutfrom(6);
+					TutoralObject.StartTutorialFrom(6);
 				}
 				if(battlestepcount == 8){
-					TutoralObject.StartTutfrom(7);
+					TutoralObject.StartTutorialFrom(7);
 				}
 			}
 			float maxWaitTime = 0f;

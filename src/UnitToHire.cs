@@ -8,7 +8,7 @@ public class UnitToHire {
     public int Level;
     public RelationRequirement RelationRequirement;
 
-    public bool HasRealtionReqs {
+    public bool HasRelationReqs {
         get { return RelationRequirement != null; }
     }
 

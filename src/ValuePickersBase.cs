@@ -101,12 +101,12 @@ public abstract class ValuePicker
         {
             case '#':
                 // The text after the sign is a number, written plain or in parentheses: "#0" or "#(0)".
-                var type = ParseFloat(source.Substring(1).Trim('(', ')'));
+                var typeDependentIndex = ParseFloat(source.Substring(1).Trim('(', ')'));
                 // A fractional index is truncated toward zero.
-                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.TypeDependent, Index = (int)type };
+                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.TypeDependent, Index = (int)typeDependentIndex };
             case '$':
-                var index = ParseFloat(source.Substring(1).Trim('(', ')'));
-                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.Context, Index = (int)index };
+                var contextIndex = ParseFloat(source.Substring(1).Trim('(', ')'));
+                return new ParameterValuePicker() { Type = ParameterValuePicker.ParameterType.Context, Index = (int)contextIndex };
             default:
                 var value = ParseFloat(source);
                 return new NumericValuePicker() { NumericValue = value };

@@ -19,10 +19,10 @@ public class WPTools : MonoBehaviour
     /// <summary>
     /// Percents are fractions in 0..1; the cast truncates, so 0.999 shows as 99%.
     /// </summary>
-    public static void UpdateTile(float ergentPercent, float sidePercent)
+    public static void UpdateTile(float urgentPercent, float sidePercent)
     {
         string title = GlobalSettings.Localization["tile-title"];
-        string story = GlobalSettings.Localization["tile-story"] + " " + (int)(ergentPercent * 100) + "%";
+        string story = GlobalSettings.Localization["tile-story"] + " " + (int)(urgentPercent * 100) + "%";
         string side = GlobalSettings.Localization["tile-side"] + " " + (int)(sidePercent * 100) + "%";
         ChangeTile(title, story, side);
     }

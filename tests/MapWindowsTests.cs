@@ -14,7 +14,7 @@ public class MapWindowsTests
         Host.Reset();
         MenuLoader.CampaignIndex = 0;
         GameCore.Create(0);
-        GlobalSettings.SetLocalistaion(GameLocalization.Language.En);
+        GlobalSettings.SetLocalization(GameLocalization.Language.En);
         _windows = Compose.Object("Windows");
         MapCore.InterfaceManager = Compose.Add<InterfaceManager>(_windows, "_windows", _prefabs);
         var gui = Compose.Object("MapGui");

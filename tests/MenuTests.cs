@@ -57,7 +57,7 @@ public unsafe class MenuTests
         Assert.True(Scene.Find<UIButton>("ExtrasButton").gameObject.activeSelf);
         Assert.False(Scene.Find<UIButton>("RestorePurchaiseButton").gameObject.activeSelf);
         Assert.False(Scene.Named("ExtraStars").activeSelf);
-        Scene.Menu(RuntimePlatform.WP8Player, () => LockScreenDataBase.ProseedQuest("help_bauman"));
+        Scene.Menu(RuntimePlatform.WP8Player, () => LockScreenDataBase.ProceedQuest("help_bauman"));
         Assert.True(Scene.Named("ExtraStars").activeSelf);
     }
 

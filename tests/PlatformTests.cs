@@ -7,7 +7,7 @@ public class PlatformTests
     public PlatformTests()
     {
         Host.Reset();
-        GlobalSettings.SetLocalistaion(GameLocalization.Language.En);
+        GlobalSettings.SetLocalization(GameLocalization.Language.En);
     }
 
     [Fact]
@@ -16,12 +16,12 @@ public class PlatformTests
         LockScreenDataBase.SetStartImages();
         Assert.Equal(ImageStatus.New, LockScreenDataBase.GetImageStatus(LockImage.Fog));
         Assert.False(LockScreenDataBase.AnyNewImages());
-        LockScreenDataBase.ProseedQuest("REDZ_3");
+        LockScreenDataBase.ProceedQuest("REDZ_3");
         Assert.Equal(ImageStatus.New, LockScreenDataBase.GetImageStatus(LockImage.Machinegunner));
         Assert.True(LockScreenDataBase.AnyNewImages());
-        LockScreenDataBase.ProseedQuest("no_such_quest");
+        LockScreenDataBase.ProceedQuest("no_such_quest");
         PlayerPrefs.SetInt("rat", 2);
-        LockScreenDataBase.ProseedQuest("kill_on_novogireevo");
+        LockScreenDataBase.ProceedQuest("kill_on_novogireevo");
         Assert.Equal(2, PlayerPrefs.GetInt("rat"));
     }
 

@@ -56,8 +56,8 @@ public class TablesTests
         Assert.Equal(0f, barracks.ProductionAdditions.Money);
         Assert.Equal(OtherBonusType.Defence, barracks.OtherBonusPairs.Single().Bonus);
         var stalker = barracks.UnitsToHire[1];
-        Assert.True(stalker.HasRealtionReqs && stalker.Level == 2 && stalker.RelationRequirement.FactionRelation == FactionRelation.Friendly);
-        Assert.False(barracks.UnitsToHire[0].HasRealtionReqs);
+        Assert.True(stalker.HasRelationReqs && stalker.Level == 2 && stalker.RelationRequirement.FactionRelation == FactionRelation.Friendly);
+        Assert.False(barracks.UnitsToHire[0].HasRelationReqs);
         var gate = Db.Buildings["gate"];
         Assert.True(gate.UnConstructableByPlayer);
         Assert.Null(gate.LocalKey);
@@ -111,7 +111,7 @@ public class TablesTests
 
     private static StationBuilding Built(string name, bool constructed = true, bool active = true)
     {
-        return new StationBuilding { Original = Db.Buildings[name], IsConstucted = constructed, IsActive = active };
+        return new StationBuilding { Original = Db.Buildings[name], IsConstructed = constructed, IsActive = active };
     }
 
     [Fact]
@@ -125,7 +125,7 @@ public class TablesTests
         station.Buildings[0].IsActive = false;
         Assert.False(Db.Buildings["barracks"].AvailableForPurchase(station));
         Assert.True(Db.Buildings["barracks"].IsVisible(station));
-        station.Buildings[0].IsConstucted = false;
+        station.Buildings[0].IsConstructed = false;
         Assert.True(Db.Buildings["barracks"].IsVisible(station));
         Assert.True(new Purchasable().IsVisible(station));
     }
