@@ -333,8 +333,8 @@ public class RuntimeValuePicker : ValuePicker
     /// </summary>
     public enum RuntimePickerTargetType
     {
-        Self, //Св€зать с основным юнитом
-		Target //Св€зать с целевым юнитом
+        Self, //Связать с основным юнитом
+		Target //Связать с целевым юнитом
 	}
 
     /// <summary>
